@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class kkkk : MonoBehaviour {
+	
+	public GameObject duihua;
+	public GameObject Mduihua;
+	public Image hua;
+	public Transform T1ext;
+	void Start () {
+	
+	}
+
+	void Update () {
+		if(Input.GetMouseButtonDown (0))
+		{
+			if(Mduihua==null)
+			{
+				Mduihua=Instantiate(duihua,Input.mousePosition,transform.rotation)as GameObject;
+			}
+		}
+		if(Mduihua!=null){
+			hua=Mduihua.transform.FindChild("Image").GetComponent<Image>();
+			T1ext=hua.transform.FindChild("Text");
+			hua.transform.FindChild("Text").GetComponent<Text>().text="bbbbbbbbbbbbbbbbbbbbbbbbb";
+		}
+		if(hua!=null)
+		{
+			hua.rectTransform.position=Input.mousePosition;
+
+		}
+		if(Input.GetMouseButtonDown(1))
+		{
+			Destroy(Mduihua);
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class C11 : Character
+{
+    // Use this for initialization
+    void Start()
+    {
+        LoadComponents();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        qingchuduihua();
+    }
+
+    void OnGUI()
+    {
+        if (duihua)
+        {
+            Dialogue(true);
+        }
+        if (!duihua)
+        {
+            mPage = 0;
+        }
+    }
+
+    public override string talk(string zhuangtai = "1", int page = 0)
+    {
+        string str = string.Empty;
+        switch (zhuangtai)
+        {
+            case "1":
+                str = "AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA\0";
+                break;
+            case "2":
+                str = "BBBBBBBBB\0";
+                break;
+            default:
+                switch (page.ToString())
+                {
+                    case "0":
+                        str = yuyan.C11[0];
+                        break;
+                    case "1":
+                        str = yuyan.C11[1];
+                        break;
+                    case "2":
+                        str = yuyan.C11[2];
+                        break;
+                    case "3":
+                        str = yuyan.C11[3];
+                        break;
+                    case "4":
+                        str = yuyan.C11[4];
+                        break;
+                    default:
+                        Destroy(mDuihuakuang);
+                        duihua = false;
+                        break;
+                }
+                break;
+        }
+        return str;
+    }
+
+}
