@@ -54,6 +54,7 @@ public class CoreTests
     {
         Scenes.Open("Sence3");
         Scenes.MainCamera();
+        Scenes.Mubu();
         Scenes.Ui();
         var c11 = Scenes.Speaker<C11>("C11", x: 2);
         Scenes.Frames(2);
