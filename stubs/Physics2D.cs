@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's 2D physics: bodies move by their velocity (no gravity, no collision response);
-// colliders are boxes (position + offset, size × scale, rotation ignored) whose overlaps send the trigger and
+// colliders are boxes (position + offset, both × scale; rotation ignored) whose overlaps send the trigger and
 // collision messages (Host.Physics), and which Raycast and OverlapPoint query.
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +25,7 @@ namespace UnityEngine
         {
             var s = transform.lossyScale;
             var half = new Vector2(Size.x * Mathf.Abs(s.x), Size.y * Mathf.Abs(s.y)) / 2;
-            Vector2 c = transform.position + (Vector3)offset;
+            Vector2 c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0);
             min = c - half;
             max = c + half;
         }
