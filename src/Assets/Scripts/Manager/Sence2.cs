@@ -135,6 +135,7 @@ public class Sence2 : MonoBehaviour
                     mNpc = C8;
                 }
                 mNpc = Instantiate(mNpc, C5.transform.position, C5.transform.rotation) as GameObject;
+                mNpc.GetComponent<hejiuNPC>().CallMove();
                 shengchengjiange = Random.Range(6, 10);
                 shengchengshuliang--;
             }
