@@ -137,3 +137,4 @@ static class Scenes
         Release();
     }
 }
+
