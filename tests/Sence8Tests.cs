@@ -49,6 +49,147 @@ public class Sence8Tests
         Assert.Empty(Host.Errors);
     }
 
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void She_walks_picks_up_the_item_and_her_strike_kills_the_wolf_or_the_wolf_hurts_her_to_the_end_of_level_7(bool strike)
+    {
+        Scenes.Open("Sence7");
+        Host.Scene("pingfen", () => { });
+        PlayerPrefs.SetInt("Sence7_shuoming", 2);
+        PlayerPrefs.SetInt("Sence7_shuoming2", 2);
+        Scenes.Mubu();
+        Scenes.Ui();
+        Scenes.Tutorial("Sence7_shuoming");
+        Scenes.Tutorial("Sence7_shuoming2", "shuoming2");
+        var cam = Scenes.MainCamera(10, 3);
+        cam.gameObject.Add<AudioSource>();
+        cam.gameObject.Add<camera>();
+        var level = cam.gameObject.Add<Sence7>();
+        level.A = Scenes.Obj("A", Scenes.Obj("heimu").transform).Add<UnityEngine.UI.Image>();
+        level.HP = Scenes.Obj("HP").Add<Canvas>();
+        for (int i = 1; i <= 3; i++) Scenes.Obj("HP" + i, level.HP.transform).Add<Animator>();
+        level.hp_ani = new Animator[3];
+        level.Item = Host.Prefab("item");
+        level.Item.tag = "item";
+        level.Item.Add<BoxCollider2D>().isTrigger = true;
+
+        var girl = Scenes.Speaker<C1_S7>("C1_S7", "Player", 10, -1);
+        var girlBody = girl.gameObject.Add<Rigidbody2D>();
+        girl.gameObject.Add<BoxCollider2D>().size = new Vector2(0.5f, 1);
+        Scenes.Obj("Attack", girl.transform, 9.5f, -1);
+        var girlAni = girl.GetComponent<Animator>();
+        girlAni.tags["C1_S7_Damger"] = girlAni.tags["fly"] = "damger";
+        GameObject Impact<T>(string name, string state) where T : MonoBehaviour, new()
+        {
+            var g = Host.Prefab(name);
+            g.Add<Animator>().Play(state);
+            g.Add<AudioSource>();
+            g.Add<T>();
+            return g;
+        }
+        girl.Impact1 = Impact<Impact1>("Impact1", "C1_Impact1_1");
+        girl.Impact2 = Impact<Impact2>("Impact2", "C1_Impact2");
+        girl.Impact3 = Impact<Impact3>("Impact3", "C1_Impact3_1");
+        var wave = girl.Impact3.Add<BoxCollider2D>();
+        wave.size = new Vector2(3, 1);
+        wave.isTrigger = true;
+        girl.S7_EX = Impact<S7_EX>("S7_EX", "S7_EX");
+
+        var wolf = Scenes.Speaker<Wolf>("wolf", "Enemy", 13.5f, -1);
+        wolf.HP = 40;
+        wolf.EX = Host.Prefab("EX");
+        wolf.gameObject.Add<Rigidbody2D>();
+        var wolfBox = wolf.gameObject.Add<BoxCollider2D>();
+        wolfBox.isTrigger = true;
+        Scenes.Obj("body", wolf.transform, 13.5f, -1).Add<BoxCollider2D>().size = new Vector2(0.8f, 0.6f);
+        var wolfAni = wolf.GetComponent<Animator>();
+        wolfAni.tags["Wolf_damger"] = "damger";
+
+        // one frame, with what the clips, gravity and the ground's friction would do
+        void Frame()
+        {
+            Host.Frame();
+            Clips(girlAni, "trigger:idle", "C1_S7_Idle", "trigger:dead", "C1_S7_Dead", "Skill1_Part1", "C1_S7_Skill1_Part2",
+                "C1_S7_Skill_Part3", "C1_S7_Skill1_Part4", "C1_S7_Skill1_Part5", "C1_S7_Idle");
+            foreach (var name in new[] { "Impact1(Clone)", "Impact3(Clone)" })
+            {
+                var impact = GameObject.Find(name);
+                if (impact != null) Clips(impact.GetComponent<Animator>(), "C1_Impact1_1", "C1_Impact1_2", "C1_Impact3_1", "C1_Impact3_2");
+            }
+            if (wolf != null) Clips(wolfAni, "trigger:dead", "Wolf_Dead", "Wolf_Attack", "Wolf_Idle", "Wolf_damger", "Wolf_Idle");
+            var p = girl.transform.position;
+            if (p.y > -1 || girlBody.velocity.y > 0) girlBody.velocity += new Vector2(0, -9.81f * Time.deltaTime);
+            if (p.y < -1)
+            {
+                girl.transform.position = new Vector3(p.x, -1, p.z);
+                girlBody.velocity = new Vector2(0, 0);
+            }
+            if (girlAni.GetCurrentAnimatorStateInfo(0).IsName("C1_S7_Idle")) girlBody.velocity = new Vector2(0, girlBody.velocity.y);
+        }
+        void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 6000 && !done(); i++) Frame();
+            Assert.True(done(), "timed out");
+        }
+        void Read(params string[] lines)
+        {
+            Until(() => girl.duihua);
+            foreach (var line in lines)
+            {
+                for (int i = 0; i < 5; i++) Frame();
+                Assert.Equal(line, Scenes.BubbleText(girl));
+                Scenes.Click();
+            }
+        }
+        void Press(Vector3 screen)
+        {
+            Host.Pointer(screen.x, screen.y);
+            Host.Button(0, true);
+            Frame();
+        }
+        bool Heart(int i) => level.HP.transform.FindChild("HP" + i).gameObject.activeSelf;
+
+        Read(yuyan.S7C1[0], yuyan.S7C1[1]);
+        Until(() => girl.kekong);
+        Press(OnScreen(wolf.transform.position)); // before she has the item, a click on the wolf walks her there
+        Host.Button(0, false);
+        Assert.True(girl.moveb && girl.zhuangtai == "Walk" && !girl.skillReady);
+        Until(() => girl.question == "2");
+        Assert.True(girl.transform.position.x >= 12);
+        Assert.True(wolfAni.GetCurrentAnimatorStateInfo(0).IsName("Wolf_haojiao"));
+        Read(yuyan.S7C1[2], yuyan.S7C1[3]);
+        Until(() => wolf.Killstart);
+        Press(new Vector3(20, 100, 0)); // held at the screen's left: she runs to the item
+        Until(() => girl.question == "3");
+        Host.Button(0, false);
+        Assert.Equal(-4, girl.transform.position.x, 1f);
+        Read(yuyan.S7C1[4], yuyan.S7C1[5]);
+        Until(() => wolf.Killstart);
+        Assert.True(!Heart(1) && Heart(2) && Heart(3));
+        if (strike)
+        {
+            Until(() => wolf.transform.position.x - girl.transform.position.x < 3.3f);
+            Press(OnScreen(wolf.transform.position));
+            Assert.Equal("skill1_Part1", girl.zhuangtai);
+            Until(() => girl.zhuangtai == "skill1_Part2");
+            Host.Button(0, false);
+            Until(() => wolf == null);
+            Assert.Equal(10, girl.HP);
+            Read(yuyan.S7C1[6]);
+        }
+        else
+        {
+            Until(() => girl.HP == 5);
+            Frame();
+            Assert.True(!Heart(2) && Heart(3));
+        }
+        Until(() => Application.loadedLevelName == "pingfen");
+        Assert.Equal(strike ? "A" : "B", MUBU.pingjia);
+        Assert.Equal(strike ? 1 : 0, PlayerPrefs.GetInt("Sence8State"));
+        Assert.Empty(Host.Errors);
+    }
+
     [Fact]
     public void Three_rounds_of_apples_that_the_sword_breaks_or_that_hurt_her_grade_level_8()
     {
