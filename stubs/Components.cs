@@ -56,7 +56,7 @@ namespace UnityEngine
         public Sprite(string name, Vector2 size)
         {
             this.name = name;
-            bounds = new Bounds(Vector3.zero, size);
+            bounds = new Bounds { size = size };
         }
     }
 
@@ -71,7 +71,7 @@ namespace UnityEngine
             {
                 var size = sprite == null ? Vector3.zero : sprite.bounds.size;
                 var s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0));
+                return new Bounds { size = new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0) };
             }
         }
     }

@@ -12,7 +12,8 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        public string adUnitId { get; }
+        readonly string adUnitId;
+        // Host: the request last loaded
         public AdRequest request { get; private set; }
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
         public void LoadAd(AdRequest request) => this.request = request;

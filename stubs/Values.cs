@@ -84,8 +84,7 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 size;
     }
 
     public static class Mathf
@@ -142,7 +141,7 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
     }
 
-    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese }
+    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English }
 
     public static class Application
     {

@@ -7,7 +7,7 @@ public class CoreTests
 {
     [Theory]
     [InlineData(SystemLanguage.ChineseTraditional, "我們要修一條平坦的道路（或橋）通往村莊。")]
-    [InlineData(SystemLanguage.Japanese, "We want to build a bridge to the town.")]
+    [InlineData(SystemLanguage.English, "We want to build a bridge to the town.")]
     public void Boot_fills_the_texts_for_the_system_language_requests_the_ad_and_loads_the_menu(SystemLanguage language, string firstLine)
     {
         Host.Clear();

@@ -18,6 +18,17 @@ static class Scenes
         Host.Load(scene);
     }
 
+    // a level's scene: its curtain, pause menu and tutorial (seen already), and the rating screen to load at its end
+    public static UI Level(string scene)
+    {
+        Open(scene);
+        Host.Scene("pingfen", () => { });
+        PlayerPrefs.SetInt(scene + "_shuoming", 2);
+        Mubu();
+        Tutorial(scene + "_shuoming");
+        return Ui();
+    }
+
     public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, string tag = "Untagged")
     {
         var g = new GameObject(name) { tag = tag };

@@ -26,19 +26,14 @@ public class Sence1Tests
     [Fact]
     public void Planks_laid_across_each_gap_lead_the_witch_to_the_road_and_grade_the_level()
     {
-        Scenes.Open("Sence1");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence1_shuoming", 2); // tutorial seen
+        var ui = Scenes.Level("Sence1");
         var ground = Prefab("dimian", Box(1, 1), g => g.tag = "dimian", g => g.Sprite("dimian"));
         var bar = Prefab("bar", Box(1.23f, 0.2f, 0.615f, trigger: true));
         bar.transform.rotation = Quaternion.Euler(0, 0, 90);
         var ex = Prefab("EX", Looks("mofatexiao_0"), g => g.Add<EX>());
         var ex2 = Prefab("EX2", g => g.Add<Animator>(), g => g.Add<EX2>());
 
-        Scenes.Mubu();
-        var ui = Scenes.Ui();
         var canvas = ui.gameObject.Add<Canvas>();
-        Scenes.Tutorial("Sence1_shuoming");
         Scenes.Obj("Cube", y: -3).Add<BoxCollider2D>().size = new Vector2(100, 1);
         var cam = Scenes.MainCamera(-11, 1);
         var dimian = cam.gameObject.Add<dimianshengcheng>();

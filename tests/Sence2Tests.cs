@@ -24,12 +24,7 @@ public class Sence2Tests
     [InlineData(12, "B")]
     public void Guests_come_sit_call_drink_the_pushed_cups_and_fall_asleep_and_the_cups_grade_the_level(int wasted, string grade)
     {
-        Scenes.Open("Sence2");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence2_shuoming", 2);
-        Scenes.Mubu();
-        Scenes.Ui();
-        Scenes.Tutorial("Sence2_shuoming");
+        Scenes.Level("Sence2");
         var cam = Scenes.MainCamera(1, 0);
         cam.gameObject.Add<AudioSource>();
         var bar = cam.gameObject.Add<Sence2>();

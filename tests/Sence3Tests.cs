@@ -152,12 +152,7 @@ public class Sence3Tests
     [Fact]
     public void Drops_that_fall_in_the_lower_tube_fill_it_and_nine_end_level_4()
     {
-        Scenes.Open("Sence4");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence4_shuoming", 2);
-        Scenes.Mubu();
-        Scenes.Ui();
-        Scenes.Tutorial("Sence4_shuoming");
+        Scenes.Level("Sence4");
         Scenes.Speaker<C9_Sence4>("C9", "Player");
         var cam = Scenes.MainCamera();
         var hiss = new AudioClip("zilasheng");

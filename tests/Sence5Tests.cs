@@ -15,12 +15,7 @@ public class Sence5Tests
     [Fact]
     public void The_crane_takes_the_track_away_then_sets_each_part_where_clicked_and_the_parts_in_place_grade_level_5()
     {
-        Scenes.Open("Sence5");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence5_shuoming", 2);
-        Scenes.Mubu();
-        Scenes.Ui();
-        Scenes.Tutorial("Sence5_shuoming");
+        Scenes.Level("Sence5");
         var c6 = Scenes.Speaker<Sence5_C6>("C6", "Player", 2);
         var cam = Scenes.MainCamera();
         cam.gameObject.Add<AudioSource>();
@@ -100,12 +95,7 @@ public class Sence5Tests
     [Fact]
     public void Clicks_drive_the_nail_nearest_her_head_or_hurt_her_hand_or_dent_the_board_and_level_6_grades_the_mistakes()
     {
-        Scenes.Open("Sence6");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence6_shuoming", 2);
-        Scenes.Mubu();
-        Scenes.Ui();
-        Scenes.Tutorial("Sence6_shuoming");
+        Scenes.Level("Sence6");
         var c5 = Scenes.Speaker<Sence6_C5>("C5", "Player", -4.35f);
         var head = Scenes.Obj("head", c5.transform, -4.35f, 0.5f).Sprite("face2");
         var hand = Scenes.Obj("youshou", c5.transform, -4.6f, 0);

@@ -54,13 +54,8 @@ public class Sence8Tests
     [InlineData(false)]
     public void She_walks_picks_up_the_item_and_her_strike_kills_the_wolf_or_the_wolf_hurts_her_to_the_end_of_level_7(bool strike)
     {
-        Scenes.Open("Sence7");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence7_shuoming", 2);
+        Scenes.Level("Sence7");
         PlayerPrefs.SetInt("Sence7_shuoming2", 2);
-        Scenes.Mubu();
-        Scenes.Ui();
-        Scenes.Tutorial("Sence7_shuoming");
         Scenes.Tutorial("Sence7_shuoming2", "shuoming2");
         var cam = Scenes.MainCamera(10, 3);
         cam.gameObject.Add<AudioSource>();
@@ -193,12 +188,7 @@ public class Sence8Tests
     [Fact]
     public void Three_rounds_of_apples_that_the_sword_breaks_or_that_hurt_her_grade_level_8()
     {
-        Scenes.Open("Sence8");
-        Host.Scene("pingfen", () => { });
-        PlayerPrefs.SetInt("Sence8_shuoming", 2);
-        Scenes.Mubu();
-        Scenes.Ui();
-        Scenes.Tutorial("Sence8_shuoming");
+        Scenes.Level("Sence8");
         var cam = Scenes.MainCamera(-12, -0.34f, -2);
         cam.gameObject.Add<AudioSource>();
         var level = cam.gameObject.Add<Sence8>();
