@@ -20,6 +20,12 @@ public class CoreTests
         Assert.Equal("menu", Application.loadedLevelName);
         Assert.Equal(firstLine, yuyan.witch[0]);
         Assert.NotNull(yuyan.interstitial.request);
+
+        Application.systemLanguage = language == SystemLanguage.English ? SystemLanguage.Chinese : SystemLanguage.English;
+        Host.Load("Load"); // a later pass through Load keeps the texts of the first boot
+        Host.Frame();
+        Assert.Equal("menu", Application.loadedLevelName);
+        Assert.Equal(firstLine, yuyan.witch[0]);
         Assert.Empty(Host.Errors);
     }
 
@@ -76,6 +82,10 @@ public class CoreTests
         c1.CallDuihua("2");
         Scenes.Frames(10);
         Assert.Equal(yuyan.S3C1[1], Scenes.BubbleText(c1));
+        float Bubble(Character c) => c.mDuihuakuang.transform.FindChild("Image").position.x - Camera.main.WorldToScreenPoint(c.transform.position).x;
+        c11.CallDuihua("2");
+        Scenes.Frames(10);
+        Assert.True(Bubble(c11) > 0 && Bubble(c1) < 0); // C11 speaks on her right, C1 on her left
         var image = c1.mDuihuakuang.transform.FindChild("Image").GetComponent<Image>();
         Assert.True(image.gameObject.activeSelf);
         Assert.Equal(350, image.rectTransform.sizeDelta.x); // two lines wrapped at 300, plus the margin
