@@ -98,8 +98,8 @@ namespace UnityEngine
         internal static System.Random source = new System.Random(0);
         // int: max excluded; float: both included
         public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
-        public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
-        public static float value => (float)source.NextDouble();
+        public static float Range(float min, float max) => min + (float)(source.Next() / (double)(int.MaxValue - 1)) * (max - min);
+        public static float value => Range(0f, 1f);
     }
 
     public static class Debug
