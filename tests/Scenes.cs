@@ -118,13 +118,14 @@ static class Scenes
 
     public static void Seconds(float s) => Frames((int)Math.Ceiling(s * 60));
 
-    // runs frames until the condition holds; fails after the given seconds
-    public static void Until(Func<bool> done, float seconds = 60)
+    // runs frames (the host's, or a test's own that adds what clips and gravity would do) until the condition
+    // holds; fails after the given seconds
+    public static void Until(Func<bool> done, float seconds = 60, Action frame = null)
     {
         for (int i = 0; i < seconds * 60; i++)
         {
             if (done()) return;
-            Host.Frame();
+            (frame ?? (() => Host.Frame()))();
         }
         Xunit.Assert.True(done(), "timed out");
     }

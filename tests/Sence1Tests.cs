@@ -79,11 +79,7 @@ public class Sence1Tests
             if (!body.isKinematic && witch.transform.parent == null && !Physics2D.Raycast(witch.transform.position, -Vector3.up, 0.55f))
                 witch.transform.position += new Vector3(0, -4 * Time.deltaTime, 0);
         }
-        void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 1200 && !done(); i++) Frame();
-            Assert.True(done(), "timed out");
-        }
+        void Until(Func<bool> done) => Scenes.Until(done, 20, Frame);
         void Click(float x = 100, float y = 100)
         {
             Host.Pointer(x, y);

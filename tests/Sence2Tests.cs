@@ -70,11 +70,7 @@ public class Sence2Tests
                     ani.Play("Char_sit");
             }
         }
-        void Until(Func<bool> done, int frames = 1200)
-        {
-            for (int i = 0; i < frames && !done(); i++) Frame();
-            Assert.True(done(), "timed out");
-        }
+        void Until(Func<bool> done, float seconds = 20) => Scenes.Until(done, seconds, Frame);
         // holds, releases, and waits until the cup has stopped
         CUP Push(float to)
         {
@@ -91,7 +87,7 @@ public class Sence2Tests
             return cup;
         }
 
-        Until(() => girl.duihua, 600);
+        Until(() => girl.duihua, 10);
         for (int page = 0; page < 4; page++) Scenes.Click();
         Until(() => bar.GameReady);
         Assert.Equal(-1.08f, girl.transform.position.x, 0.05f);

@@ -85,11 +85,7 @@ public class Sence3Tests
             if (state.IsName("C1_shuaidao") && state.normalizedTime >= 1) ani.Play("C1_daodi");
             level.mC1.Sprite(state.IsName("C1_hezuiMove") ? "heizuimove2gai_1" : "C1_daodi_0");
         }
-        void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 3000 && !done(); i++) Frame();
-            Assert.True(done(), "timed out");
-        }
+        void Until(Func<bool> done) => Scenes.Until(done, 50, Frame);
         void Throw(int frames)
         {
             Host.Pointer(100, 100);

@@ -122,11 +122,7 @@ public class Sence8Tests
             }
             if (girlAni.GetCurrentAnimatorStateInfo(0).IsName("C1_S7_Idle")) girlBody.velocity = new Vector2(0, girlBody.velocity.y);
         }
-        void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 6000 && !done(); i++) Frame();
-            Assert.True(done(), "timed out");
-        }
+        void Until(Func<bool> done) => Scenes.Until(done, 100, Frame);
         void Read(params string[] lines)
         {
             Until(() => girl.duihua);
@@ -250,11 +246,7 @@ public class Sence8Tests
             foreach (var rb in GameObject.FindGameObjectsWithTag("Apple").Select(g => g.GetComponent<Rigidbody2D>()))
                 rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y - 9.81f * Time.deltaTime);
         }
-        void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 12000 && !done(); i++) Frame();
-            Assert.True(done(), "timed out");
-        }
+        void Until(Func<bool> done) => Scenes.Until(done, 200, Frame);
         void Read(Character speaker, params string[] lines)
         {
             Until(() => speaker.duihua);
