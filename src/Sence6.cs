@@ -300,6 +300,8 @@ public class Sence6 : MonoBehaviour {
 				if(C5.transform.position.x>-4.73f)
 				{
 					Callmove();
+					//下一个丁子重新比较距离
+					j = 100f;
 
 				}
 

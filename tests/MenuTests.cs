@@ -155,7 +155,7 @@ public class MenuTests
         p.chenggong = new AudioClip("chenggong");
         p.shibai = new AudioClip("shibai");
 
-        Scenes.Seconds(3.5f);
+        Scenes.Seconds(4.5f);
         Assert.Same(p.A[picture], p.xianshi.sprite);
         Assert.Equal(yuyan.pingjia[picture], p.B.text);
         Assert.True(p.xianshi.gameObject.activeSelf && p.B.gameObject.activeSelf);

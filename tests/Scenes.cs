@@ -94,7 +94,7 @@ static class Scenes
         return ui;
     }
 
-    // the tutorial: a canvas with three pictures and three texts; the page starts at 0, as the Inspector sets it
+    // the tutorial: a canvas with three pictures and three texts
     public static UO Tutorial(string saveName, string name = "shuoming")
     {
         var canvas = Obj(name + "Canvas").Add<Canvas>();
@@ -107,7 +107,6 @@ static class Scenes
         var uo = Obj(name).Add<UO>();
         uo.A = canvas;
         uo.SaveSenceName = saveName;
-        uo.shuomingPage = 0;
         return uo;
     }
 

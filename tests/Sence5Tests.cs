@@ -57,7 +57,7 @@ public class Sence5Tests
             var hook = level.diaogou.transform.position;
             ClickAt(hook.x - 0.2f, hook.y - 1); // left of the hook: ignored
             Assert.True(level.zuzhuangReady && !level.kaishizuzhuang);
-            var (x, y) = i < 5 ? (places[i].x, places[i].y) : (-0.3f, 0.5f); // the last two out of place
+            var (x, y) = i < 5 ? (places[i].x, places[i].y) : (-0.3f, i == 5 ? 0.5f : -0.5f); // the last two out of place, the last low
             ClickAt(x, y);
             Assert.True(level.kaishizuzhuang);
             Scenes.Until(() => part.transform.parent == null, 30);
@@ -114,8 +114,8 @@ public class Sence5Tests
         level.wanquanshoubi.Sprite("wanquanshoubi");
         level.shang = Host.Prefab("shang");
         level.keng = Host.Prefab("keng");
-        // three nails, each a little nearer her head once she has moved on to it
-        var nails = new[] { -4.40f, -4.58f, -4.76f }.Select(x =>
+        // three nails, each a little farther from her head once she has moved on to it than the last was
+        var nails = new[] { -4.40f, -4.62f, -4.84f }.Select(x =>
         {
             var nail = Scenes.Obj("dingzi", x: x, tag: "dingzi");
             nail.Add<BoxCollider2D>().size = new Vector2(0.1f, 0.4f);

@@ -182,6 +182,32 @@ public class Sence8Tests
     }
 
     [Fact]
+    public void Pressing_on_the_wolf_on_her_left_turns_her_to_it_for_the_skill()
+    {
+        Scenes.Level("Sence7");
+        Scenes.MainCamera(10, 0);
+        var girl = Scenes.Speaker<C1_S7>("C1_S7", "Player", 10, -1);
+        girl.transform.localScale = new Vector3(-1, 1, 1); // facing right
+        girl.gameObject.Add<Rigidbody2D>().isKinematic = true;
+        girl.gameObject.Add<BoxCollider2D>();
+        Scenes.Obj("Attack", girl.transform, 9.5f, -1);
+        var wolf = Scenes.Speaker<Wolf>("wolf", "Enemy", 8, -1);
+        wolf.gameObject.Add<BoxCollider2D>().isTrigger = true;
+        Scenes.Obj("body", wolf.transform, 8, -1).Add<BoxCollider2D>();
+        var item = Scenes.Obj("item", x: 10, y: -1, tag: "item");
+        item.Add<BoxCollider2D>().isTrigger = true;
+        girl.duihuaB = false;
+        girl.kekong = true;
+        Host.Frame();
+        Assert.True(item == null);
+        var wolfOnScreen = OnScreen(wolf.transform.position);
+        Scenes.Press(wolfOnScreen.x, wolfOnScreen.y);
+        Assert.Equal("skill1_Part1", girl.zhuangtai);
+        Assert.Equal(1, girl.transform.localScale.x);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void Three_rounds_of_apples_that_the_sword_breaks_or_that_hurt_her_grade_level_8()
     {
         Scenes.Level("Sence8");

@@ -43,7 +43,7 @@ public class Sence2_3 : MonoBehaviour {
         }
         if (transform.position.x >= gongyu.transform.position.x)
         {
-            jishi-- ;
+            jishi -= Time.deltaTime;
             if (jishi <= 0)
             {
                 Loading.SenceName = "Sence3";

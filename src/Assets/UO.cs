@@ -7,7 +7,7 @@ public class UO : MonoBehaviour {
     public Canvas A;
     private Character player;
     public bool shuoming=false;
-    public int shuomingPage= -1;//(不是对话页数)为了除去开始时玩家被锁死
+    public int shuomingPage= 0;//(不是对话页数)打开时从第一页开始
     //shuomingPage 0.1.2   对应 页码1.2.3   共3页
     private string guanka;
     public string SaveSenceName;//当前场景存档名，名称在PlayerPrefs里面

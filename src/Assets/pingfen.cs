@@ -152,7 +152,7 @@ public class pingfen : MonoBehaviour
         {
             xianshi.gameObject.SetActive(true);
         }
-        if (xianshi.enabled && j > -8)
+        if (xianshi.gameObject.activeSelf && j > -8)
         {
             j -= Time.deltaTime;
         }

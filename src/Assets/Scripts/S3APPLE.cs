@@ -23,13 +23,13 @@ public class S3APPLE : MonoBehaviour
     {
         Apple_l = Instantiate(Apple_l, transform.position, transform.rotation) as GameObject;
         Apple_l.GetComponent<Rigidbody2D>().velocity = GetComponent<Rigidbody2D>().velocity;
-        Apple_l.GetComponent<Rigidbody2D>().velocity = new Vector2(Apple_l.GetComponent<Rigidbody2D>().velocity.x - Random.Range(1, 2) * Random.Range(-1, 1), Apple_l.GetComponent<Rigidbody2D>().velocity.y + Random.value);
+        Apple_l.GetComponent<Rigidbody2D>().velocity = new Vector2(Apple_l.GetComponent<Rigidbody2D>().velocity.x - Random.Range(1, 2) * Random.Range(-1, 2), Apple_l.GetComponent<Rigidbody2D>().velocity.y + Random.value);
         Apple_M = Instantiate(Apple_M, transform.position, transform.rotation) as GameObject;
         Apple_M.GetComponent<Rigidbody2D>().velocity = GetComponent<Rigidbody2D>().velocity;
-        Apple_M.GetComponent<Rigidbody2D>().velocity = new Vector2(Apple_M.GetComponent<Rigidbody2D>().velocity.x + Random.Range(-1, 1) * Random.value, Apple_M.GetComponent<Rigidbody2D>().velocity.y + Random.value);
+        Apple_M.GetComponent<Rigidbody2D>().velocity = new Vector2(Apple_M.GetComponent<Rigidbody2D>().velocity.x + Random.Range(-1, 2) * Random.value, Apple_M.GetComponent<Rigidbody2D>().velocity.y + Random.value);
         Apple_R = Instantiate(Apple_R, transform.position, transform.rotation) as GameObject;
         Apple_R.GetComponent<Rigidbody2D>().velocity = GetComponent<Rigidbody2D>().velocity;
-        Apple_R.GetComponent<Rigidbody2D>().velocity = new Vector2(Apple_R.GetComponent<Rigidbody2D>().velocity.x + Random.Range(1, 2) * Random.Range(-1, 1), Apple_R.GetComponent<Rigidbody2D>().velocity.y + Random.value);
+        Apple_R.GetComponent<Rigidbody2D>().velocity = new Vector2(Apple_R.GetComponent<Rigidbody2D>().velocity.x + Random.Range(1, 2) * Random.Range(-1, 2), Apple_R.GetComponent<Rigidbody2D>().velocity.y + Random.value);
         Destroy(gameObject);
     }
 }

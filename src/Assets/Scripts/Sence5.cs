@@ -250,7 +250,7 @@ public class Sence5:MonoBehaviour
                     diaobishensuogan.transform.localScale = new Vector3(1, changdu += Time.deltaTime, 1);
                 }
             }
-            if (diaogou.transform.position.y <= zuobiaoPOS.y && diaogou.GetComponentsInChildren<Transform>()[1] != null)
+            if (diaogou.transform.position.y <= zuobiaoPOS.y && diaogou.GetComponentsInChildren<Transform>().Length > 1)
             {
                 diaogou.GetComponentsInChildren<Transform>()[1].parent = null;
                 mWUTI = null;

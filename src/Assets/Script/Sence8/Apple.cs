@@ -25,13 +25,13 @@ public class Apple : MonoBehaviour {
 	{
 		Apple_l=Instantiate(Apple_l,transform.position,transform.rotation)as GameObject;
 		Apple_l.GetComponent <Rigidbody2D>().velocity=GetComponent<Rigidbody2D>().velocity;
-		Apple_l.GetComponent <Rigidbody2D>().velocity=new Vector2(Apple_l.GetComponent <Rigidbody2D>().velocity.x-Random.Range(1,3),Apple_l.GetComponent <Rigidbody2D>().velocity.y+Random.value*Random.Range(1,2));
+		Apple_l.GetComponent <Rigidbody2D>().velocity=new Vector2(Apple_l.GetComponent <Rigidbody2D>().velocity.x-Random.Range(1,3),Apple_l.GetComponent <Rigidbody2D>().velocity.y+Random.value*Random.Range(1,3));
 		Apple_M=Instantiate(Apple_M,transform.position,transform.rotation)as GameObject;
 		Apple_M.GetComponent <Rigidbody2D>().velocity=GetComponent<Rigidbody2D>().velocity;
-		Apple_M.GetComponent <Rigidbody2D>().velocity=new Vector2(Apple_M.GetComponent <Rigidbody2D>().velocity.x+Random.Range(-1,1)*Random.Range(1,3),Apple_M.GetComponent <Rigidbody2D>().velocity.y+Random.Range(1,2));
+		Apple_M.GetComponent <Rigidbody2D>().velocity=new Vector2(Apple_M.GetComponent <Rigidbody2D>().velocity.x+Random.Range(-1,2)*Random.Range(1,3),Apple_M.GetComponent <Rigidbody2D>().velocity.y+Random.Range(1,3));
 		Apple_R=Instantiate(Apple_R,transform.position,transform.rotation)as GameObject;
 		Apple_R.GetComponent <Rigidbody2D>().velocity=GetComponent<Rigidbody2D>().velocity;
-		Apple_R.GetComponent <Rigidbody2D>().velocity=new Vector2(Apple_R.GetComponent <Rigidbody2D>().velocity.x+Random.Range(1,3),Apple_R.GetComponent <Rigidbody2D>().velocity.y+Random.Range(1,2));
+		Apple_R.GetComponent <Rigidbody2D>().velocity=new Vector2(Apple_R.GetComponent <Rigidbody2D>().velocity.x+Random.Range(1,3),Apple_R.GetComponent <Rigidbody2D>().velocity.y+Random.Range(1,3));
 		Destroy(gameObject);
 	}
 }

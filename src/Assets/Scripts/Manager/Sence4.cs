@@ -109,7 +109,7 @@ public class Sence4 : MonoBehaviour
             }
             if (fangxiangjiange <= 0)
             {
-                fangxiang = Random.Range(-1, 1);
+                fangxiang = Random.Range(-1, 2);
                 if (fangxiang != 0)
                 {
                     fangxiangjiange = 0.1f;

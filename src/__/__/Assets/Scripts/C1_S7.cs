@@ -69,7 +69,7 @@ public class C1_S7 : Character
         dead();
         if (b)
         {
-            Damger(10, GameObject.Find("wolf").transform);
+            Damger(shanghai, laiyuan);
         }
         fly();
         if (Enemy == null)
@@ -170,13 +170,13 @@ public class C1_S7 : Character
                         skillReady = true;
                         zhuangtai = "skill1_Part1";
 
-                        if (Input.mousePosition.x > transform.position.x)
+                        if (Input.mousePosition.x > Camera.main.WorldToScreenPoint(transform.position).x)
                         {
 
                             transform.localScale = new Vector3(-1, 1, 1);
 
                         }
-                        if (Input.mousePosition.x <= transform.position.x)
+                        if (Input.mousePosition.x <= Camera.main.WorldToScreenPoint(transform.position).x)
                         {
                             transform.localScale = new Vector3(1, 1, 1);
 
@@ -327,7 +327,7 @@ public class C1_S7 : Character
         {
             jishi = 0.2f;
             zhuangtai = string.Empty;
-            HP -= 5;
+            HP -= hurt;
             moveb = false;
 
             if (!Character_Ani.GetCurrentAnimatorStateInfo(0).IsName("C1_S7_Damger"))
@@ -372,7 +372,7 @@ public class C1_S7 : Character
     public void CallDam(int mhurt, Transform mlaiyuan)
     {
         shanghai = mhurt;
-        mlaiyuan = laiyuan;
+        laiyuan = mlaiyuan;
         b = true;
     }
     public void fly()
