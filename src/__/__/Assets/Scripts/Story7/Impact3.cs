@@ -17,7 +17,7 @@ public class Impact3 : MonoBehaviour {
         i++;
         if (other.tag == "Enemy")
         {
-            if (Enemy_S == null || other.GetComponent<Wolf>() != null)
+            if (other.GetComponent<Wolf>() != null)
             {
                Enemy_S = other.GetComponent<Wolf>();
             }
