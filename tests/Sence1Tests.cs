@@ -53,7 +53,7 @@ public class Sence1Tests
         witch.bar = bar;
         witch.mUI = canvas;
         witch.zhuandongsudu = 90;
-        var sister = Scenes.Speaker<WtichS>("WitchS", x: -12, y: 1.5f);
+        var sister = Scenes.Speaker<WitchS>("WitchS", x: -12, y: 1.5f);
         sister.EX = ex;
         sister.EX2 = ex2;
         sister.dimian = ground;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-//所有会说话的角色的基类（Witch, WtichS, C1, C11, CrowGirl ...）
+//所有会说话的角色的基类（Witch, WitchS, C1, C11, CrowGirl ...）
 public class Character : MonoBehaviour
 {
     public bool duihua;//正在对话

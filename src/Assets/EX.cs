@@ -3,7 +3,7 @@ using UnityEngine;
 public class EX : MonoBehaviour
 {
     public dimianshengcheng X;
-    public WtichS Y;
+    public WitchS Y;
     SpriteRenderer Z;
 	private int k=1;
 	public AudioSource mAudio;
@@ -13,7 +13,7 @@ public class EX : MonoBehaviour
     void Start()
     {
         X = Camera.main.GetComponent<dimianshengcheng>();
-        Y = GameObject.Find("WitchS").GetComponent<WtichS>();
+        Y = GameObject.Find("WitchS").GetComponent<WitchS>();
         Z = GetComponent<SpriteRenderer>();
 		mAudio = GetComponent<AudioSource>();
 

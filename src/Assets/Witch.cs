@@ -17,7 +17,7 @@ public class Witch : Character
 	public GameObject EX;
 	public bool helped;
 	public GameObject SS;
-	public WtichS SS_Script;
+	public WitchS SS_Script;
 	public MUBU guanliqi;
 	public Animator Witch_Ani;
 	public Canvas mUI;
@@ -43,7 +43,7 @@ public class Witch : Character
 		LoadComponents();
 		
 		SS = GameObject.Find("WitchS");
-		SS_Script = SS.GetComponent<WtichS>();
+		SS_Script = SS.GetComponent<WitchS>();
 		guanliqi = Camera.main.GetComponent<MUBU>();
 		Witch_Ani = GetComponent<Animator>();
 		Shuoming=GameObject.Find("shuoming").GetComponent<UO>();

@@ -55,7 +55,7 @@ public class UI : MonoBehaviour {
 			
 		}
 	}
-	public void menu()//A变量在OnGui中检测"在检测到A是活跃状态，将会调用Wtichs的dialogue设置duihua为false" ——————UIO
+	public void menu()//A变量在OnGui中检测"在检测到A是活跃状态，将会调用WitchS的dialogue设置duihua为false" ——————UIO
 	{
 		if(!A.activeSelf)//主界面菜单按钮，暂停游戏
 		{

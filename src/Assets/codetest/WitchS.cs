@@ -1,13 +1,13 @@
 using UnityEngine;
 
-public class WtichS : Character {
+public class WitchS : Character {
 	//引用
 	public Transform player;
 	public Witch player_script;
 	//移动目的地
 	public bool moveB=false;
 	public Vector3 P;
-	public Animator WithcS_Ani;
+	public Animator WitchS_Ani;
 	//产生地面
 	public bool IsShengcheng = false;
 	public dimianshengcheng shengcheng;
@@ -40,7 +40,7 @@ public class WtichS : Character {
 		LoadComponents();
 		player=GameObject.Find("Witch").transform;
 		player_script = player.GetComponent<Witch>();
-		WithcS_Ani = GetComponent<Animator>();
+		WitchS_Ani = GetComponent<Animator>();
 		shengcheng = Camera.main.GetComponent<dimianshengcheng>();
 		WitchS_SpR=GetComponent<SpriteRenderer>();
 		//UI
@@ -52,7 +52,7 @@ public class WtichS : Character {
 		qingchuduihua();
 		if(moveB)
 			Move(P);
-		if (WithcS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_shengchengdimian")&&WitchS_SpR.sprite.name=="C10_Final_ATTACK_5"&&IsShengcheng)
+		if (WitchS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_shengchengdimian")&&WitchS_SpR.sprite.name=="C10_Final_ATTACK_5"&&IsShengcheng)
 		{
 			mAudio.PlayOneShot(shifa);
 			Instantiate(EX2,new Vector3(transform.position.x-0.2f,transform.position.y+0.2f,transform.position.z),transform.rotation);
@@ -70,9 +70,9 @@ public class WtichS : Character {
 			{
 				transform.localScale=new Vector3(-1,transform.localScale.y,transform.localScale.z);
 				transform.position=Vector3.Lerp(transform.position, Target, Time.deltaTime);
-				if(!WithcS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_Fly")&&player.transform.parent==null)
+				if(!WitchS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_Fly")&&player.transform.parent==null)
 					
-					WithcS_Ani.Play(Animator.StringToHash("WitchS_Fly"));
+					WitchS_Ani.Play(Animator.StringToHash("WitchS_Fly"));
 			}
 		}
 		if(transform.position.x-Target.x>0)
@@ -81,9 +81,9 @@ public class WtichS : Character {
 			{
 				transform.localScale=new Vector3(1,transform.localScale.y,transform.localScale.z);
 				transform.position=Vector3.Lerp(transform.position, Target, Time.deltaTime);
-				if(!WithcS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_Fly")&&player.transform.parent==null)//主角提着灯不播放飞行动画
+				if(!WitchS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_Fly")&&player.transform.parent==null)//主角提着灯不播放飞行动画
 					
-					WithcS_Ani.Play(Animator.StringToHash("WitchS_Fly"));
+					WitchS_Ani.Play(Animator.StringToHash("WitchS_Fly"));
 			}
 		}
 		if(Mathf.Abs(transform.position.x-Target.x)<0.3f)
@@ -92,7 +92,7 @@ public class WtichS : Character {
 			{
 				moveB=false;
 				helpB=false;
-				WithcS_Ani.Play(Animator.StringToHash("WitchS_idle"));
+				WitchS_Ani.Play(Animator.StringToHash("WitchS_idle"));
 			}
 		}
 		if(Mathf.Abs(transform.position.x-Target.x)<0.1f)
@@ -101,7 +101,7 @@ public class WtichS : Character {
 			{
 				moveB=false;
 				helpB=false;
-				WithcS_Ani.Play(Animator.StringToHash("WitchS_idle"));
+				WitchS_Ani.Play(Animator.StringToHash("WitchS_idle"));
 			}
 
 		}
@@ -142,7 +142,7 @@ public class WtichS : Character {
 			                CallDuihua("6");
 			                kong = true;
 			            }
-			            WithcS_Ani.Play(Animator.StringToHash("WitchS_Help"));
+			            WitchS_Ani.Play(Animator.StringToHash("WitchS_Help"));
 			            player.transform.parent = this.transform;
 			            player.transform.localPosition = new Vector3(-0.03f, -0.3f, 0);
 			            if (player.transform.parent.transform == this.transform&&shengcheng.guankashuliang!=-3)
@@ -160,7 +160,7 @@ public class WtichS : Character {
 	{
 		if(shengcheng.guankashuliang==0&&!moveB)//运动到指定位置停止运动
 		{
-			WithcS_Ani.Play(Animator.StringToHash("WitchS_BigAttack"));
+			WitchS_Ani.Play(Animator.StringToHash("WitchS_BigAttack"));
 			if(WitchS_SpR.sprite.name=="FINAL_C10_shifa_8")//生成到第九帧开始生成地面
 			{
 				mAudio.PlayOneShot(shifa2);

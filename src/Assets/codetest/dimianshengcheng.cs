@@ -22,7 +22,7 @@ public class dimianshengcheng : MonoBehaviour {
 	public bool OnlyOnce2=true;
 	//求地面长度
 	public GameObject player;
-	public WtichS SS_script;//主角
+	public WitchS SS_script;//主角
 	public float buzheng;
 	public Animator WitchS_Ani;
 	public GameObject WitchS;
@@ -46,7 +46,7 @@ public class dimianshengcheng : MonoBehaviour {
 		startshengcheng();//开始生成
 		j=i;
 		player=GameObject.Find("Witch");
-		SS_script=GameObject.Find("WitchS").GetComponent<WtichS>();
+		SS_script=GameObject.Find("WitchS").GetComponent<WitchS>();
 		WitchS_Ani=GameObject.Find("WitchS").GetComponent<Animator>();
 		WitchS=GameObject.Find("WitchS");
 		guanliqi=GameObject.Find("mubu").GetComponent<MUBU>();
