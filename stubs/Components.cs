@@ -92,20 +92,12 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
         string state;
         float time;
         // Host: clip length in seconds, the tag of each state, and the last trigger set (what a controller would act on)
         public float length = 1;
         public Dictionary<string, string> tags = new Dictionary<string, string>();
         public string trigger;
-
-        public static int StringToHash(string name)
-        {
-            int hash = name.GetHashCode();
-            names[hash] = name;
-            return hash;
-        }
 
         // a state already playing goes on from where it is
         public void Play(string name)
@@ -114,7 +106,6 @@ namespace UnityEngine
             state = name;
             time = 0;
         }
-        public void Play(int hash) => Play(names[hash]);
         public void SetTrigger(string name) => trigger = name;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>

@@ -14,7 +14,7 @@ public class Sence2_3 : MonoBehaviour {
 	void Start () {
         C1_Ani = C1.GetComponent<Animator>();
         C1_Spr = C1.GetComponent<SpriteRenderer>();
-        C1_Ani.Play(Animator.StringToHash("C1_hezuiMove"));
+        C1_Ani.Play("C1_hezuiMove");
         mubu = GameObject.Find("mubu").GetComponent<MUBU>();
         ui = GameObject.Find("UI").GetComponent<UI>();
     }

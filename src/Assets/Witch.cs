@@ -91,7 +91,7 @@ public class Witch : Character
 		if (Input.GetMouseButton(0) && shengchengshuliang == 0&&mbar!=null)
 		{
 			
-			Witch_Ani.Play(Animator.StringToHash("Witch_SHIFA"));	
+			Witch_Ani.Play("Witch_SHIFA");	
 			if (mbar.transform.localScale.x <= 4.5f)
 			{
 				
@@ -102,7 +102,7 @@ public class Witch : Character
 		if (Input.GetMouseButtonUp(0) && shengchengshuliang == 0)
 		{
 			
-			Witch_Ani.Play(Animator.StringToHash("IDLE"));		
+			Witch_Ani.Play("IDLE");		
 			
 			SS_Script.guancechuangdu();
 			zhuandong = true;
@@ -125,7 +125,7 @@ public class Witch : Character
 		}
 		if (yidong)
 		{
-			Witch_Ani.Play(Animator.StringToHash("Witch_Walk"));		
+			Witch_Ani.Play("Witch_Walk");		
 			Crigid.velocity = new Vector2(1f, Crigid.velocity.y);
 		}
 		if (mbar != null)
@@ -141,7 +141,7 @@ public class Witch : Character
 				
 					yidong = false;
 					if(!Witch_Ani.GetCurrentAnimatorStateInfo(0).IsName("Witch_Toground")){
-						Witch_Ani.Play(Animator.StringToHash("IDLE"));		}
+						Witch_Ani.Play("IDLE");		}
 		           
 					Crigid.velocity = new Vector2(0f, Crigid.velocity.y);
 					dimian.shengchengNext = true;
@@ -160,7 +160,7 @@ public class Witch : Character
 				yidong = false;
 			}
 			if(!helped){
-				Witch_Ani.Play(Animator.StringToHash("Witch_Fail_Fall"));	}
+				Witch_Ani.Play("Witch_Fail_Fall");	}
 			Crigid.velocity = new Vector2(0f, Crigid.velocity.y);
 			
 			transform.GetComponent<CircleCollider2D>().isTrigger=true;
@@ -174,7 +174,7 @@ public class Witch : Character
 		{
 			helped = true;
 			
-			Witch_Ani.Play(Animator.StringToHash("Witch_Behelp"));		
+			Witch_Ani.Play("Witch_Behelp");		
 			if (transform.parent == null)
 			{
 				transform.localScale = SS.transform.localScale;
@@ -193,7 +193,7 @@ public class Witch : Character
 				transform.parent = null;
 				transform.GetComponent<CircleCollider2D>().isTrigger=false;
 				GetComponent<Rigidbody2D>().isKinematic=false;
-				Witch_Ani.Play(Animator.StringToHash("Witch_FALL"));
+				Witch_Ani.Play("Witch_FALL");
 				
 				
 			}
@@ -210,7 +210,7 @@ public class Witch : Character
 				{
 					
 					
-					Witch_Ani.Play(Animator.StringToHash("Witch_Toground"));		
+					Witch_Ani.Play("Witch_Toground");		
 					helped = false;
 					transform.localScale=new Vector3(-1f,1f,1f);
 					Camera.main.GetComponent<camera>().fail=false;

@@ -30,7 +30,7 @@ public class CUP : MonoBehaviour
        transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime);
         if (TimeCount <= 0)
         {
-            Cup_Ani.Play(Animator.StringToHash("Cup_jingzhi"));
+            Cup_Ani.Play("Cup_jingzhi");
         }
         if (!Cup_Ani.GetCurrentAnimatorStateInfo(0).IsName("Cup_Move"))
         {
@@ -49,11 +49,11 @@ public class CUP : MonoBehaviour
     {
         if (Cup_Ani.GetCurrentAnimatorStateInfo(0).IsName("Cup_Move"))
         {
-            Cup_Ani.Play(Animator.StringToHash("Cup_zuoposui"));
+            Cup_Ani.Play("Cup_zuoposui");
         }
         if (Cup_Ani.GetCurrentAnimatorStateInfo(0).IsName("Cup_jingzhi"))
         {
-            Cup_Ani.Play(Animator.StringToHash("Cup_youposui"));
+            Cup_Ani.Play("Cup_youposui");
         }
     }
     void xiaowang()

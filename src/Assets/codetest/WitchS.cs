@@ -72,7 +72,7 @@ public class WitchS : Character {
 				transform.position=Vector3.Lerp(transform.position, Target, Time.deltaTime);
 				if(!WitchS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_Fly")&&player.transform.parent==null)
 					
-					WitchS_Ani.Play(Animator.StringToHash("WitchS_Fly"));
+					WitchS_Ani.Play("WitchS_Fly");
 			}
 		}
 		if(transform.position.x-Target.x>0)
@@ -83,7 +83,7 @@ public class WitchS : Character {
 				transform.position=Vector3.Lerp(transform.position, Target, Time.deltaTime);
 				if(!WitchS_Ani.GetCurrentAnimatorStateInfo(0).IsName("WitchS_Fly")&&player.transform.parent==null)//主角提着灯不播放飞行动画
 					
-					WitchS_Ani.Play(Animator.StringToHash("WitchS_Fly"));
+					WitchS_Ani.Play("WitchS_Fly");
 			}
 		}
 		if(Mathf.Abs(transform.position.x-Target.x)<0.3f)
@@ -92,7 +92,7 @@ public class WitchS : Character {
 			{
 				moveB=false;
 				helpB=false;
-				WitchS_Ani.Play(Animator.StringToHash("WitchS_idle"));
+				WitchS_Ani.Play("WitchS_idle");
 			}
 		}
 		if(Mathf.Abs(transform.position.x-Target.x)<0.1f)
@@ -101,7 +101,7 @@ public class WitchS : Character {
 			{
 				moveB=false;
 				helpB=false;
-				WitchS_Ani.Play(Animator.StringToHash("WitchS_idle"));
+				WitchS_Ani.Play("WitchS_idle");
 			}
 
 		}
@@ -142,7 +142,7 @@ public class WitchS : Character {
 			                CallDuihua("6");
 			                kong = true;
 			            }
-			            WitchS_Ani.Play(Animator.StringToHash("WitchS_Help"));
+			            WitchS_Ani.Play("WitchS_Help");
 			            player.transform.parent = this.transform;
 			            player.transform.localPosition = new Vector3(-0.03f, -0.3f, 0);
 			            if (player.transform.parent.transform == this.transform&&shengcheng.guankashuliang!=-3)
@@ -160,7 +160,7 @@ public class WitchS : Character {
 	{
 		if(shengcheng.guankashuliang==0&&!moveB)//运动到指定位置停止运动
 		{
-			WitchS_Ani.Play(Animator.StringToHash("WitchS_BigAttack"));
+			WitchS_Ani.Play("WitchS_BigAttack");
 			if(WitchS_SpR.sprite.name=="FINAL_C10_shifa_8")//生成到第九帧开始生成地面
 			{
 				mAudio.PlayOneShot(shifa2);

@@ -28,7 +28,7 @@ public class C1 : Character
         C1_ani = GetComponent<Animator>();
         C1_Spr = GetComponent<SpriteRenderer>();
         C1_rigi = GetComponent<Rigidbody2D>();
-        C1_ani.Play(Animator.StringToHash("C1_hezuiMove"));
+        C1_ani.Play("C1_hezuiMove");
         ui = GameObject.Find("UI").GetComponent<UI>();
         if (Application.loadedLevelName == "Sence3")
         {
@@ -83,7 +83,7 @@ public class C1 : Character
             {
                 if (!C1_ani.GetCurrentAnimatorStateInfo(0).IsName("C1_daodi"))
                 {
-                    C1_ani.Play(Animator.StringToHash("C1_shuaidao"));
+                    C1_ani.Play("C1_shuaidao");
                     CallDuihua(duihuashuzhi.ToString());
                     duihuashuzhi += 1;
                     if (other.gameObject.name == "C-2")
@@ -158,7 +158,7 @@ public class C1 : Character
         j -= Time.deltaTime;
         if (j <= 0)
         {
-            C1_ani.Play(Animator.StringToHash("C1_hezuiMove"));
+            C1_ani.Play("C1_hezuiMove");
             chongxinMoveB = false;
         }
     }

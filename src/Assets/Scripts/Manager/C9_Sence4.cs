@@ -8,7 +8,7 @@ public class C9_Sence4 : Character
         LoadComponents();
         if (Application.loadedLevelName != "Sence4")
         {
-            Character_Ani.Play(Animator.StringToHash("Witch_peiyao"));
+            Character_Ani.Play("Witch_peiyao");
         }
     }
 

@@ -179,8 +179,8 @@ public class Sence2 : MonoBehaviour
                         {
                             if (Input.mousePosition.y < ui.wuxiaoquyu1.y)
                             {
-                                player_Ani.Play(Animator.StringToHash("CrowGirl_jiejiu"));
-                                jiutong_Ani.Play(Animator.StringToHash("jiutong"));
+                                player_Ani.Play("CrowGirl_jiejiu");
+                                jiutong_Ani.Play("jiutong");
 
                                 if (shengkong)
                                 {
@@ -200,8 +200,8 @@ public class Sence2 : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 mAudio.Stop();
-                player_Ani.Play(Animator.StringToHash("CrowGirl_songjiu"));
-                jiutong_Ani.Play(Animator.StringToHash("jiutongjingzhi"));
+                player_Ani.Play("CrowGirl_songjiu");
+                jiutong_Ani.Play("jiutongjingzhi");
                 shengkong = true;
             }
         }

@@ -55,7 +55,7 @@ public class hejiuNPC : MonoBehaviour
             {
                 if (Char_Ani.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.9f)
                 {
-                    Char_Ani.Play(Animator.StringToHash("Char_hedao"));
+                    Char_Ani.Play("Char_hedao");
                     Camera.main.GetComponent<Sence2>().Overjishu += 1;
                 }
             }
@@ -77,7 +77,7 @@ public class hejiuNPC : MonoBehaviour
                 {
                     MoveB = false;
                     Targetyizi.GetComponent<yizi>().isUsed = true;
-                    Char_Ani.Play(Animator.StringToHash("Char_sit"));
+                    Char_Ani.Play("Char_sit");
                     Sitted = true;
                 }
             }
@@ -112,7 +112,7 @@ public class hejiuNPC : MonoBehaviour
             }
             if (jishi <= 0 && !dengjiuState)
             {
-                Char_Ani.Play(Animator.StringToHash("Char_jiaojiu"));
+                Char_Ani.Play("Char_jiaojiu");
                 dengjiuState = true;
             }
         }
@@ -152,7 +152,7 @@ public class hejiuNPC : MonoBehaviour
         if (dengjiuState)
         {
             mAudio.PlayOneShot(hejiusheng);
-            Char_Ani.Play(Animator.StringToHash("Char_hejiu"));
+            Char_Ani.Play("Char_hejiu");
             Destroy(Cup);
             dengjiuState = false;
             jishi = 2f + Random.Range(3, 8);
@@ -168,7 +168,7 @@ public class hejiuNPC : MonoBehaviour
             if (dagejishi <= 0)
             {
                 mAudio.PlayOneShot(dagesheng);
-                Char_Ani.Play(Animator.StringToHash("Char_dage"));
+                Char_Ani.Play("Char_dage");
                 dagejishi = Random.Range(5, 10);
             }
         }
