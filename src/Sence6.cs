@@ -223,7 +223,7 @@ public class Sence6 : MonoBehaviour {
 						
 
 						//获取2d鼠标坐标
-						A = (Vector2) Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,10.0f));
+						A = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,10.0f));
 
 						//当选择中数组丁子的2D碰撞器 与获取的位置相同时
 						if(mdingzi.GetComponent<BoxCollider2D>()==Physics2D.OverlapPoint (A))

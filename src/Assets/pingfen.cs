@@ -34,7 +34,7 @@ public class pingfen : MonoBehaviour
         switch (sence)
         {
             case "Sence1":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[0];
@@ -47,7 +47,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence2":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[2];
@@ -60,7 +60,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence3_2":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[4];
@@ -73,7 +73,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence4":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[6];
@@ -86,7 +86,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence5":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[8];
@@ -99,7 +99,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence6":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[10];
@@ -112,7 +112,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence7":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[12];
@@ -125,7 +125,7 @@ public class pingfen : MonoBehaviour
                 }
                 break;
             case "Sence8":
-                switch (fenshu.ToString())
+                switch (fenshu)
                 {
                     case "A":
                         xianshi.sprite = A[14];

@@ -114,8 +114,7 @@ public class dimianshengcheng : MonoBehaviour {
 	{
 		if(lastdimian!=null)
 			huoqudimiann=lastdimian;
-		float  A=buzheng;
-		lastdimianPos=new Vector3(lastdimianPos.x+A,lastdimianPos.y, lastdimianPos.z);
+		lastdimianPos=new Vector3(lastdimianPos.x+buzheng,lastdimianPos.y, lastdimianPos.z);
 		lastdimian= Instantiate(dimian,lastdimianPos, transform.rotation)as GameObject;//将SCDM动作停留时间作为生成地面的动作
 		lastdimian.transform.localScale=new Vector3(Random.Range(0.2f,0.5f),0.65f,0.5f);
 		player.GetComponent<Witch>().shengchengshuliang=1;//此时更新距离对象
