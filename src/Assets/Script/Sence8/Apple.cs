@@ -4,10 +4,10 @@ public class Apple : MonoBehaviour {
 	public GameObject Apple_R;
 	public GameObject Apple_l;
 	public GameObject Apple_M;
-	public AudioSource mAuido;
+	public AudioSource mAudio;
 	public AudioClip luodo;
 	void Start () {
-		mAuido=GetComponent<AudioSource>();
+		mAudio=GetComponent<AudioSource>();
 	}
 
 	void Update () {
@@ -18,7 +18,7 @@ public class Apple : MonoBehaviour {
 		if(collision.gameObject.name=="dimian")
 		{
 				gameObject.layer=10;
-			mAuido.PlayOneShot(luodo);
+			mAudio.PlayOneShot(luodo);
 		}
 	}
 	public void posui()

@@ -1,21 +1,21 @@
 using UnityEngine;
 
 public class AppleR : MonoBehaviour {
-	public AudioSource mAuido;
+	public AudioSource mAudio;
 	public AudioClip qiepingguo;
 	public AudioClip luodi;
 	void Awake () {
-		mAuido=GetComponent<AudioSource>();
+		mAudio=GetComponent<AudioSource>();
 		if(Application.loadedLevelName.StartsWith("Sence3"))
 		{
-			mAuido.PlayOneShot(luodi);
+			mAudio.PlayOneShot(luodi);
 		}
 	}
 
 	void Start () {
-		mAuido=GetComponent<AudioSource>();
+		mAudio=GetComponent<AudioSource>();
 		if(!Application.loadedLevelName.StartsWith("Sence3")){
-			mAuido.PlayOneShot(qiepingguo);
+			mAudio.PlayOneShot(qiepingguo);
 		}
 	}
 
@@ -27,7 +27,7 @@ public class AppleR : MonoBehaviour {
 		
 		if(collision.gameObject.name=="dimian")
 		{
-			mAuido.PlayOneShot(luodi);
+			mAudio.PlayOneShot(luodi);
 		}
 	}
 }

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 public class AppleS : MonoBehaviour {
-	public AudioSource mAuido;
+	public AudioSource mAudio;
 	public AudioClip luodi;
 	void Start () {
-		mAuido=GetComponent<AudioSource>();
+		mAudio=GetComponent<AudioSource>();
 	}
 
 	void Update () {
@@ -14,7 +14,7 @@ public class AppleS : MonoBehaviour {
 	{
 		if(collision.gameObject.name=="dimian")
 		{
-			mAuido.PlayOneShot(luodi);
+			mAudio.PlayOneShot(luodi);
 		}
 	}
 }
