@@ -121,14 +121,14 @@ public class Sence6 : MonoBehaviour {
 		head = GameObject.Find ("head").GetComponent<SpriteRenderer>();
 		//丁子数组集合
 		dingzi = GameObject.FindGameObjectsWithTag ("dingzi");
-		foreach (GameObject fuckeng in dingzi) {
+		foreach (GameObject ding in dingzi) {
 			//k为丁子与头的水平距离
-			float k= Mathf.Abs(fuckeng.transform.position.x-head.transform.position.x);
+			float k= Mathf.Abs(ding.transform.position.x-head.transform.position.x);
 			//当 K < 最小的距离或者j的值就赋值与k
 			if (k < j) {
 				//就把K的值赋值于J
 				j = k;
-				mdingzi = fuckeng;
+				mdingzi = ding;
 			}			
 		}
 
@@ -328,14 +328,14 @@ public class Sence6 : MonoBehaviour {
 	void genghuanmubiao()
 	{
 
-		foreach (GameObject fuckeng in dingzi) {
+		foreach (GameObject ding in dingzi) {
 			//k为丁子与头的水平距离
-			float k= Mathf.Abs(fuckeng.transform.position.x-head.transform.position.x);
+			float k= Mathf.Abs(ding.transform.position.x-head.transform.position.x);
 			//当 K < 最小的距离或者j的值就赋值与k
 			if (k < j) {
 				//就把K的值赋值于J
 				j = k;
-				mdingzi = fuckeng;
+				mdingzi = ding;
 			}			
 		}
 

@@ -1,4 +1,4 @@
-// Jobs 2 (main menu), 4 (pause menu), 5 (tutorial pages), 8 (rating screen) and 20 (bubble tool kkkk).
+// Jobs 2 (main menu), 4 (pause menu), 5 (tutorial pages), 8 (rating screen) and 20 (bubble tool duihuaceshi).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -171,14 +171,14 @@ public class MenuTests
     [Fact]
     public void The_bubble_tool_makes_one_bubble_at_the_pointer_that_follows_it_until_the_right_button()
     {
-        Scenes.Open("kkkk");
-        var k = Scenes.Obj("kkkk").Add<kkkk>();
+        Scenes.Open("duihuaceshi");
+        var k = Scenes.Obj("duihuaceshi").Add<duihuaceshi>();
         k.duihua = Scenes.Bubble();
         Scenes.Click(200, 300);
         Scenes.Click(500, 300);
         Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "duihuakuang(Clone)");
         Assert.Equal(new Vector2(200, 300), (Vector2)k.Mduihua.transform.position);
-        Assert.Equal("bbbbbbbbbbbbbbbbbbbbbbbbb", k.T1ext.GetComponent<Text>().text);
+        Assert.Equal("bbbbbbbbbbbbbbbbbbbbbbbbb", k.wenben.GetComponent<Text>().text);
         Host.Pointer(640, 100);
         Host.Frame();
         Assert.Equal(new Vector2(640, 100), (Vector2)k.hua.rectTransform.position);

@@ -65,7 +65,7 @@ static class Scenes
         return c;
     }
 
-    // the speech bubble as kkkk.cs builds it: a root with a child "Image" holding a child "Text"
+    // the speech bubble as duihuaceshi.cs builds it: a root with a child "Image" holding a child "Text"
     public static GameObject Bubble()
     {
         var root = Host.Prefab("duihuakuang");

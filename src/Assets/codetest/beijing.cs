@@ -11,7 +11,7 @@ public class beijing : MonoBehaviour {
 	private GameObject m2houshu;
 
 	public GameObject player;
-	public float  IIII;
+	public float  suofang;
 
 	public bool shifougundong;
 	// Use this for initialization
@@ -45,7 +45,7 @@ public class beijing : MonoBehaviour {
 		}
 		transform.position = new Vector3(Camera.main.transform.position.x,Camera.main.transform.position.y,transform.position.z);
 
-		IIII=(Camera.main.ScreenToWorldPoint(new Vector3(0,0,Mathf.Abs(Camera.main.transform.position.z-transform.position.z))).y-Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height,Mathf.Abs(Camera.main.transform.position.z-transform.position.z))).y)/5;
-		transform.localScale=new Vector3(Mathf.Abs(IIII),Mathf.Abs(IIII),1f);
+		suofang=(Camera.main.ScreenToWorldPoint(new Vector3(0,0,Mathf.Abs(Camera.main.transform.position.z-transform.position.z))).y-Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height,Mathf.Abs(Camera.main.transform.position.z-transform.position.z))).y)/5;
+		transform.localScale=new Vector3(Mathf.Abs(suofang),Mathf.Abs(suofang),1f);
 	}
 }

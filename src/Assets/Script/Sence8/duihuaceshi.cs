@@ -1,12 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class kkkk : MonoBehaviour {
+public class duihuaceshi : MonoBehaviour {
 	
 	public GameObject duihua;
 	public GameObject Mduihua;
 	public Image hua;
-	public Transform T1ext;
+	public Transform wenben;
 	void Start () {
 	
 	}
@@ -21,7 +21,7 @@ public class kkkk : MonoBehaviour {
 		}
 		if(Mduihua!=null){
 			hua=Mduihua.transform.FindChild("Image").GetComponent<Image>();
-			T1ext=hua.transform.FindChild("Text");
+			wenben=hua.transform.FindChild("Text");
 			hua.transform.FindChild("Text").GetComponent<Text>().text="bbbbbbbbbbbbbbbbbbbbbbbbb";
 		}
 		if(hua!=null)
