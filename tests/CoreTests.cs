@@ -1,4 +1,4 @@
-// Jobs 1 (boot), 3 (curtain and scene change) and 6 (dialogue).
+// The boot, the curtain and scene change, and dialogue.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

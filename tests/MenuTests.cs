@@ -1,4 +1,4 @@
-// Jobs 2 (main menu), 4 (pause menu), 5 (tutorial pages), 8 (rating screen) and 20 (bubble tool duihuaceshi).
+// The main menu, the pause menu, the tutorial pages, the rating screen and the bubble tool duihuaceshi.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

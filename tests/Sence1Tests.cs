@@ -1,4 +1,4 @@
-// Job 7: level 1 "Sence1", the bridge.
+// Level 1 "Sence1", the bridge.
 using System;
 using System.Linq;
 using UnityEngine;

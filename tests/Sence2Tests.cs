@@ -1,4 +1,4 @@
-// Jobs 9 (level 2 "Sence2", the bar) and 10 (transition "Sence2-3").
+// Level 2 "Sence2" (the bar) and the transition "Sence2-3".
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 11 (level 3 "Sence3", "Sence3_1", "Sence3_2"), 12 (transition "Sence3to4") and 13 (level 4 "Sence4").
+// Level 3 ("Sence3", "Sence3_1", "Sence3_2"), the transition "Sence3to4" and level 4 "Sence4".
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 14 (level 5 "Sence5", the mecha), 15 (transition "Sence6_1") and 16 (level 6 "Sence6", the nails).
+// Level 5 "Sence5" (the mecha), the transition "Sence6_1" and level 6 "Sence6" (the nails).
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 17 (transition "Sence7_1"), 18 (level 7 "Sence7", the wolf) and 19 (level 8 "Sence8", apples and sword).
+// The transition "Sence7_1", level 7 "Sence7" (the wolf) and level 8 "Sence8" (apples and sword).
 using System;
 using System.Linq;
 using UnityEngine;
